@@ -67,7 +67,7 @@ namespace ConvertWorkpapersCS
 
                 // Both the main converter library and its dependencies are looked up under this
                 // folder, so the resolver below depends on this field being set first.
-                m_strTargetFolder = @"C:\Program Files\ZENLELIXConvert\WorkpapersCS";
+                m_strTargetFolder = Properties.Settings.Default.ConverterFolder;
 
                 bool bException = false;
                 AppDomain appDomain = AppDomain.CurrentDomain;
@@ -87,9 +87,7 @@ namespace ConvertWorkpapersCS
                      ref asm, strAppPath, ref bException);
                     if (bLoadAssembly == true)
                     {
-                        // The instance created here is replaced by DNet_CreateInstance, which
-                        // creates it again inside its own error handling.
-                        System.Object oXferObj = asm.CreateInstance(strClassName, true);
+                        System.Object oXferObj = null;
                         bool bCreateInstance = this.DNet_CreateInstance(ref oXferObj,
                          ref asm, strAppPath, strClassName, ref bException);
                         if (bCreateInstance == true)

@@ -219,6 +219,7 @@ namespace DriverDW
 								XmlReaderSettings settings = new  XmlReaderSettings();
 								// The same schema object validates every config file.
 								settings.Schemas.Add(xs);
+								settings.ValidationType = ValidationType.Schema;
 								settings.ValidationEventHandler += new ValidationEventHandler(ValidationCallBack);
 
 								xrdr = XmlReader.Create(XmlFile,settings);

@@ -6,7 +6,7 @@ namespace DriverDW
 	/// <summary>
 	/// Enumerates the ConversionInfo objects in a ConversionInfoCollection object
 	/// </summary>
-	public class ConversionInfoCollection: CollectionBase, IEnumerator
+	public class ConversionInfoCollection: CollectionBase, IEnumerable, IEnumerator
 	{
 		/// <summary>
 		/// The current ConversionInfo object

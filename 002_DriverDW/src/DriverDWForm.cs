@@ -274,21 +274,14 @@ namespace DriverDW
 			// holds a mutex of the same name, and that process is then left to run alone.
 			System.Threading.Mutex mutex = new System.Threading.Mutex( true, "CyvaVioDriverDW", out createdNew );
 
-			if ( createdNew )
-			{
-				Application.Run( new DriverDWForm( ) );
-				// KeepAlive keeps the mutex reachable until Run returns, so it cannot be collected
-				// and the name freed while the form is open.
-				GC.KeepAlive( mutex );
-			}
-			else
+			if ( !createdNew )
 			{
 				MessageBox.Show( "Only one instance of CS Professional Suite Conversions is allowed to execute at any time.", "CS Professional Suite Conversions", MessageBoxButtons.OK, MessageBoxIcon.Warning );
 				return;
 			}
 
-			// The administrator check runs only after Application.Run returns, so its warning
-			// appears once the main form has closed.
+			// The administrator check runs before the main form is shown, so its warning comes
+			// while the user can still close the program and start it again as administrator.
 			bool basicProtection = false;
 			try
 			{
@@ -309,6 +302,11 @@ namespace DriverDW
 			// Any failure during the role check counts as not being an administrator.
 			if ( !basicProtection )
 				MessageBox.Show( "CS Professional Suite Conversions doesn't appear to be running as administrator.  To ensure that the conversions run properly, please close this program and try again by right-clicking this program shortcut and choosing \"Run as administrator\" or by logging in as Administrator.", "CS Professional Suite Conversions", MessageBoxButtons.OK, MessageBoxIcon.Warning );
+
+			Application.Run( new DriverDWForm( ) );
+			// KeepAlive keeps the mutex reachable until Run returns, so it cannot be collected
+			// and the name freed while the form is open.
+			GC.KeepAlive( mutex );
 		}
 		#endregion
 

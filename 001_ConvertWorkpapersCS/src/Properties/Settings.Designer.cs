@@ -12,5 +12,14 @@ namespace ConvertWorkpapersCS.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Program Files\\ZENLELIXConvert\\WorkpapersCS")]
+        public string ConverterFolder {
+            get {
+                return ((string)(this["ConverterFolder"]));
+            }
+        }
     }
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace DriverDW
+{
+	/// <summary>
+	/// Thrown when a conversion's configuration cannot be used
+	/// </summary>
+	public class ConfigException : ApplicationException
+	{
+	}
+}
