@@ -129,5 +129,20 @@ namespace Tests
 			Assert.AreEqual(": Exiting ConvertEgmt ... .", said[1]);
 			Assert.IsTrue(driver.IsDisposed);
 		}
+
+		[Test]
+		public void BrowseSetsTheDestinationOnOKAndKeepsItOnCancel()
+		{
+			Driver driver = new Driver();
+			driver.Show();
+			TextBox dest = (TextBox)Ui.Get(driver, "txtDestDir");
+			dest.Text = _Dest;
+
+			Ui.Answer(DialogResult.Cancel, delegate { Ui.Call(driver, "btnBrowse_Click", driver, EventArgs.Empty); });
+			Assert.AreEqual(_Dest, dest.Text);
+			Ui.Answer(Ui.ChooseDocuments, delegate { Ui.Call(driver, "btnBrowse_Click", driver, EventArgs.Empty); });
+			Assert.AreEqual(Environment.GetFolderPath(Environment.SpecialFolder.Personal), dest.Text);
+			driver.Dispose();
+		}
 	}
 }

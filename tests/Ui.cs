@@ -24,7 +24,7 @@ namespace Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach (Form form in ToArray())
+				foreach (Form form in OpenForms())
 					if (form.Modal && form.Visible && !answered.Contains(form))
 					{
 						answered.Add(form);
@@ -38,7 +38,7 @@ namespace Tests
 			return said;
 		}
 
-		static Form[] ToArray()
+		public static Form[] OpenForms()
 		{
 			List<Form> forms = new List<Form>();
 			foreach (Form form in Application.OpenForms) forms.Add(form);
@@ -63,6 +63,20 @@ namespace Tests
 							text += "\n" + sub.Text;
 			}
 			return text;
+		}
+
+		/// <summary>
+		/// Answers a folder dialog as a user who picks the documents folder and presses OK.
+		/// </summary>
+		public static void ChooseDocuments(Form dialog)
+		{
+			foreach (Control control in dialog.Controls)
+			{
+				TreeView folders = control as TreeView;
+				if (folders != null) folders.SelectedNode = folders.Nodes[0].Nodes[0];
+			}
+			foreach (Control control in dialog.Controls)
+				if (control.Text == "OK") ((Button)control).PerformClick();
 		}
 
 		public static object Get(object target, string field)
