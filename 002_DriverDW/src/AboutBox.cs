@@ -58,6 +58,7 @@ namespace DriverDW
 			this._CopyrightLabel.Name = "_CopyrightLabel";
 			this._CopyrightLabel.Size = new System.Drawing.Size(344, 32);
 			this._CopyrightLabel.TabIndex = 2;
+			this._CopyrightLabel.UseMnemonic = false;
 			this._CopyrightLabel.Text = GlobalStrings.Copyright;
 			// 
 			// _OK
