@@ -42,7 +42,7 @@ namespace Tests
 		[TearDown]
 		public void TearDown()
 		{
-			foreach (Form form in new List<Form>(Ui.OpenForms())) form.Dispose();
+			foreach (Form form in Ui.OpenForms()) form.Dispose();
 			Environment.CurrentDirectory = _CurrentDirectory;
 			foreach (string folder in _Added) Directory.Delete(folder, true);
 			Directory.Delete(_Temp, true);
@@ -102,10 +102,10 @@ namespace Tests
 			return path;
 		}
 
-		static string Competitor(string name, string app, string code)
+		static string Competitor(string name, string type, string app, string code)
 		{
 			return string.Format("<competitor><name>{0}</name><app type=\"{1}\">{2}</app><code>{3}</code><input/><output/></competitor>",
-				name, app.Split(':')[0], app.Split(':')[1], code);
+				name, type, app, code);
 		}
 
 		static string Conversion(string name, string entity, params string[] competitors)
@@ -151,7 +151,7 @@ namespace Tests
 		[Test]
 		public void LoadSkipsABadConfigFileWithAWarning()
 		{
-			string bad = AddConversion("Bad", Conversion("Bad", "g", Competitor("Bad Sample", ".net:../Engagement/tpfwwkpg.dll", "pfw")).Replace("<entity>g</entity>", ""));
+			string bad = AddConversion("Bad", Conversion("Bad", "g", Competitor("Bad Sample", ".net", "../Engagement/tpfwwkpg.dll", "pfw")).Replace("<entity>g</entity>", ""));
 			List<string> said;
 			DriverDWForm form = Show(out said);
 
@@ -290,7 +290,7 @@ namespace Tests
 		[TestCase("abc", "DriverNet")]
 		public void StartGivesEntityMItsProgramID(string code, string programID)
 		{
-			AddConversion("EntityM", Conversion("Main", "M", Competitor("Main Sample", ".net:" + typeof(DriverDWTests).Assembly.Location, code)));
+			AddConversion("EntityM", Conversion("Main", "M", Competitor("Main Sample", ".net", typeof(DriverDWTests).Assembly.Location, code)));
 			DriverDWForm form = Show();
 			Choose(form, "Main", "Main Sample");
 
@@ -345,16 +345,16 @@ namespace Tests
 		/// A conversion whose assembly has gone, whose class is not in its assembly, whose native
 		/// DLL has no Transfer export, or whose DLL does not load, gives its error message.
 		/// </summary>
-		[TestCase(".net:tpfwwkpg.dll", "pfw", "Assembly Not Found: Unable to find the .NET assembly ")]
-		[TestCase(".net:tpfwwkpg.dll", "xyz", "Invalid Type: Error: Could not create a class instance from the assembly ")]
-		[TestCase("dll:libuser32.so", "nat", "Error Executing DLL: Unable to transfer in ")]
-		[TestCase("dll:config.xml", "nat", "Error Loading DLL: Unable to load ")]
-		public void StartReportsAConversionThatFails(string app, string code, string message)
+		[TestCase(".net", "Engagement/tpfwwkpg.dll", "pfw", "Assembly Not Found: Unable to find the .NET assembly ")]
+		[TestCase(".net", "Engagement/tpfwwkpg.dll", "xyz", "Invalid Type: Error: Could not create a class instance from the assembly ")]
+		[TestCase("dll", "libuser32.so", "nat", "Error Executing DLL: Unable to transfer in ")]
+		[TestCase("dll", "config_schema.xsd", "nat", "Error Loading DLL: Unable to load ")]
+		public void StartReportsAConversionThatFails(string type, string copied, string code, string message)
 		{
-			string folder = AddConversion("Failing", Conversion("Failing", "g", Competitor("Failing Sample", app, code)));
-			string appPath = Path.Combine(folder, app.Split(':')[1]);
-			if (app.StartsWith(".net")) File.Copy(Path.Combine(Bin, "Engagement", "tpfwwkpg.dll"), appPath);
-			if (app == "dll:libuser32.so") File.Copy(Path.Combine(Bin, "libuser32.so"), appPath);
+			string app = Path.GetFileName(copied);
+			string folder = AddConversion("Failing", Conversion("Failing", "g", Competitor("Failing Sample", type, app, code)));
+			string appPath = Path.Combine(folder, app);
+			File.Copy(Path.Combine(Bin, copied), appPath);
 			DriverDWForm form = Show();
 			Choose(form, "Failing", "Failing Sample");
 			if (code == "pfw") File.Delete(appPath);
