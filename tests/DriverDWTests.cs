@@ -149,9 +149,27 @@ namespace Tests
 		}
 
 		[Test]
-		public void LoadSkipsABadConfigFileWithAWarning()
+		public void TheConversionsCanBeEnumeratedInANestedLoop()
 		{
-			string bad = AddConversion("Bad", Conversion("Bad", "g", Competitor("Bad Sample", ".net", "../Engagement/tpfwwkpg.dll", "pfw")).Replace("<entity>g</entity>", ""));
+			ConfigInfo config = new ConfigInfo();
+			config.ReadConfigFiles();
+			int pairs = 0;
+			foreach (ConversionInfo outer in config.Conversions)
+				foreach (ConversionInfo inner in config.Conversions)
+					pairs++;
+
+			// Five sample competitors, each paired with all five.
+			Assert.AreEqual(25, pairs);
+		}
+
+		/// <summary>
+		/// A config.xml that breaks the schema, or is not even well-formed XML, is skipped.
+		/// </summary>
+		[TestCase("<entity>g</entity>")]
+		[TestCase("</conversion>")]
+		public void LoadSkipsABadConfigFileWithAWarning(string cut)
+		{
+			string bad = AddConversion("Bad", Conversion("Bad", "g", Competitor("Bad Sample", ".net", "../Engagement/tpfwwkpg.dll", "pfw")).Replace(cut, ""));
 			List<string> said;
 			DriverDWForm form = Show(out said);
 
@@ -175,6 +193,9 @@ namespace Tests
 				Assert.AreEqual(1, said.Count);
 				StringAssert.StartsWith(warning + path, said[0]);
 				Assert.AreEqual(0, Combo(form, "_Type").Items.Count);
+				Text(form, "_InputDataFolder").Text = "typed";
+				Text(form, "_InputDataFolder").Text = "typed again";
+				Assert.AreEqual("typed", Text(form, "_OutputDataFolder").Text);
 			}
 			finally
 			{
@@ -342,11 +363,13 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// A conversion whose assembly has gone, whose class is not in its assembly, whose native
-		/// DLL has no Transfer export, or whose DLL does not load, gives its error message.
+		/// A conversion whose assembly has gone, whose class is not in its assembly or cannot be
+		/// created, whose native DLL has no Transfer export, or whose DLL does not load, gives its
+		/// error message.
 		/// </summary>
 		[TestCase(".net", "Engagement/tpfwwkpg.dll", "pfw", "Assembly Not Found: Unable to find the .NET assembly ")]
 		[TestCase(".net", "Engagement/tpfwwkpg.dll", "xyz", "Invalid Type: Error: Could not create a class instance from the assembly ")]
+		[TestCase(".net", "Tests.dll", "thr", "Error Creating Class: Unable to create the class tthrwkpg.thr in ")]
 		[TestCase("dll", "libuser32.so", "nat", "Error Executing DLL: Unable to transfer in ")]
 		[TestCase("dll", "config_schema.xsd", "nat", "Error Loading DLL: Unable to load ")]
 		public void StartReportsAConversionThatFails(string type, string copied, string code, string message)
@@ -363,6 +386,19 @@ namespace Tests
 			Assert.AreEqual(1, said.Count);
 			StringAssert.StartsWith(message, said[0]);
 			StringAssert.Contains(appPath, said[0]);
+		}
+
+		[Test]
+		public void StartEnablesTheFormAgainWhenTheConversionThrows()
+		{
+			string folder = AddConversion("Failing", Conversion("Failing", "g", Competitor("Failing Sample", ".net", "broken.dll", "pfw")));
+			File.WriteAllText(Path.Combine(folder, "broken.dll"), "not an assembly");
+			DriverDWForm form = Show();
+			Choose(form, "Failing", "Failing Sample");
+
+			Assert.Throws<System.Reflection.TargetInvocationException>(delegate { Start(form, _Temp, _Temp, DialogResult.OK); });
+			Assert.IsTrue(form.Enabled);
+			Assert.AreEqual(Cursors.Default, form.Cursor);
 		}
 
 		[Test]
@@ -402,5 +438,19 @@ namespace tabcwkpM
 	/// </summary>
 	public class abc : tPADwkpM.PAD
 	{
+	}
+}
+
+namespace tthrwkpg
+{
+	/// <summary>
+	/// A conversion whose constructor throws.
+	/// </summary>
+	public class thr
+	{
+		public thr()
+		{
+			throw new IOException("The conversion's data folder is missing.");
+		}
 	}
 }

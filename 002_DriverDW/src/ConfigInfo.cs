@@ -185,6 +185,7 @@ namespace DriverDW
 				// read and then reflects the schema alone.
 				XmlTextReader xlr = new XmlTextReader(XMLFile);
 				XmlSchema	  xs  = XmlSchema.Read(xlr,new ValidationEventHandler(this.ValidationCallBack));
+				xlr.Close();
 
 				isValidXSD = _IsValidXML;
 
@@ -227,8 +228,16 @@ namespace DriverDW
 								// read the document with validation
 								XmlDocument xmlDoc = new XmlDocument();
 								// Validation problems go to the callback instead of throwing, so
-								// the flag is only checked once Load has finished.
-								xmlDoc.Load(xrdr);
+								// the flag is only checked once Load has finished. A file that is
+								// not well-formed XML throws, and is skipped the same way.
+								try
+								{
+									xmlDoc.Load(xrdr);
+								}
+								catch(XmlException)
+								{
+									_IsValidXML = false;
+								}
 
 								if(_IsValidXML == false)
 								{

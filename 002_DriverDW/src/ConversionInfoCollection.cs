@@ -205,16 +205,18 @@ namespace DriverDW
 		#region IEnumerable Members
 
 		/// <summary>
-		/// Gets an enumerator for the collection; note this **is** the collection
+		/// Gets an enumerator for the collection; note this is a copy of the collection
 		/// </summary>
 		/// <returns></returns>
 		public ConversionInfoCollection GetEnumerator()
 		{
-			// The collection is its own enumerator, so only one enumeration can run at a time. A
-			// nested foreach restarts the outer position.
+			// Each enumeration walks its own copy with its own position, so enumerations may
+			// overlap, as a nested foreach does.
 			_enumIsDirty = false;
 			_enumIndex = -1;
-			return this;
+			ConversionInfoCollection enumerator = new ConversionInfoCollection();
+			enumerator.InnerList.AddRange(InnerList);
+			return enumerator;
 		}
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

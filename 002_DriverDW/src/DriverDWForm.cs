@@ -459,31 +459,36 @@ namespace DriverDW
 			this.Cursor = Cursors.WaitCursor;
 
 			// Call the correct start function depending on the type specified.
-			switch ( _Selected.AppType )
+			try
 			{
-				// Application types not listed here do nothing, but the settings above have
-				// already been saved.
-				case ConversionInfo.ApplicationType.AccessDatabase:
-					InvokeMDBFile( _Selected.AppPath );
-					break;
-				case ConversionInfo.ApplicationType.DotNetAssembly:
-					// The output folder is passed as both the output and the archive folder;
-					// "UserID" and "DriverDW" are literal strings, not values looked up for the
-					// user.
-					InvokeDotNetAssembly( _Selected.AppPath, _Selected.CompetitorCode, _Selected.ToCode, _Selected.Entity.ToString( ), _InputDataFolder.Text, _OutputDataFolder.Text, _OutputDataFolder.Text, "UserID", "DriverDW" );
-					break;
-				case ConversionInfo.ApplicationType.DLL:
-					InvokeNativeDLL( _Selected.AppPath, _Selected.CompetitorCode, _Selected.ToCode, _Selected.Entity.ToString( ), _InputDataFolder.Text, _OutputDataFolder.Text, _OutputDataFolder.Text, "UserID" );
-					break;
+				switch ( _Selected.AppType )
+				{
+					// Application types not listed here do nothing, but the settings above have
+					// already been saved.
+					case ConversionInfo.ApplicationType.AccessDatabase:
+						InvokeMDBFile( _Selected.AppPath );
+						break;
+					case ConversionInfo.ApplicationType.DotNetAssembly:
+						// The output folder is passed as both the output and the archive folder;
+						// "UserID" and "DriverDW" are literal strings, not values looked up for the
+						// user.
+						InvokeDotNetAssembly( _Selected.AppPath, _Selected.CompetitorCode, _Selected.ToCode, _Selected.Entity.ToString( ), _InputDataFolder.Text, _OutputDataFolder.Text, _OutputDataFolder.Text, "UserID", "DriverDW" );
+						break;
+					case ConversionInfo.ApplicationType.DLL:
+						InvokeNativeDLL( _Selected.AppPath, _Selected.CompetitorCode, _Selected.ToCode, _Selected.Entity.ToString( ), _InputDataFolder.Text, _OutputDataFolder.Text, _OutputDataFolder.Text, "UserID" );
+						break;
+				}
 			}
-
-			// Remove the wait cursor.
-			this.Enabled = true;
-			// Activate brings the form forward again after a conversion module may have shown its
-			// own windows.
-			Activate( );
-			_Start.Focus( );
-			this.Cursor = Cursors.Default;
+			finally
+			{
+				// Remove the wait cursor, also when the conversion has thrown.
+				this.Enabled = true;
+				// Activate brings the form forward again after a conversion module may have shown
+				// its own windows.
+				Activate( );
+				_Start.Focus( );
+				this.Cursor = Cursors.Default;
+			}
 		}
 
 		/// <summary>
@@ -561,9 +566,9 @@ namespace DriverDW
 		/// </summary>
 		private void _InputDataFolder_TextChanged( object sender, System.EventArgs e )
 		{
-			// This handler depends on _Selected, which is set only once a competitor record has
-			// been found.
-			if ( _OutputDataFolder.Text.Trim( ) == string.Empty || !_Selected.AllowOutput )
+			// _Selected is set only once a competitor record has been found; until then only an
+			// empty output is filled.
+			if ( _OutputDataFolder.Text.Trim( ) == string.Empty || ( _Selected != null && !_Selected.AllowOutput ) )
 				_OutputDataFolder.Text = _InputDataFolder.Text.Trim( );
 		}
 
@@ -636,8 +641,7 @@ namespace DriverDW
 			IntPtr lib = IntPtr.Zero;
 			try
 			{
-				// The handle from LoadLibrary is freed only when Transfer returns normally; each
-				// early return leaves the library loaded.
+				// The handle from LoadLibrary is freed before each later return.
 				lib = NativeMethods.LoadLibrary( DllToInvoke );
 				if ( lib == IntPtr.Zero )
 				{
@@ -661,12 +665,14 @@ namespace DriverDW
 				if ( procAddr == IntPtr.Zero )
 				{
 					MessageBox.Show( "Unable to transfer in \"" + DllToInvoke + "\"", "Error Executing DLL", MessageBoxButtons.OK, MessageBoxIcon.Error );
+					NativeMethods.FreeLibrary( lib );
 					return;
 				}
 			}
 			catch ( Exception ex )
 			{
 				MessageBox.Show( "Unable to transfer in \"" + DllToInvoke + "\":\r\n\r\n" + ex.Message, "Error Executing DLL", MessageBoxButtons.OK, MessageBoxIcon.Error );
+				NativeMethods.FreeLibrary( lib );
 				return;
 			}
 
@@ -679,6 +685,7 @@ namespace DriverDW
 			catch ( Exception ex )
 			{
 				MessageBox.Show( "Unable to delegate transfer in \"" + DllToInvoke + "\":\r\n\r\n" + ex.Message, "Error Executing DLL", MessageBoxButtons.OK, MessageBoxIcon.Error );
+				NativeMethods.FreeLibrary( lib );
 				return;
 			}
 
@@ -692,6 +699,7 @@ namespace DriverDW
 			catch ( Exception ex )
 			{
 				MessageBox.Show( "Unable to run conversion using \"" + DllToInvoke + "\":\r\n\r\n" + ex.Message, "Error Running Conversion", MessageBoxButtons.OK, MessageBoxIcon.Error );
+				NativeMethods.FreeLibrary( lib );
 				return;
 			}
 
@@ -774,9 +782,10 @@ namespace DriverDW
 				}
 				catch (System.Reflection.TargetInvocationException ex)
 				{
-					// Constructor failures are only traced, so the user sees no message and the
-					// form is just re-enabled.
+					// The class's constructor has thrown; the user is told why.
 					System.Diagnostics.Trace.WriteLine(ex.ToString());
+					string msg = string.Format( "Unable to create the class {0} in {1}:\r\n\r\n{2}", sType, AppPath, ex.InnerException.Message );
+					MessageBox.Show( msg, "Error Creating Class", MessageBoxButtons.OK, MessageBoxIcon.Error );
 					return;
 				}
 
