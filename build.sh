@@ -13,8 +13,8 @@ xbuild /nologo /v:minimal stubs/tpfwwkpg/tpfwwkpg.csproj
 xbuild /nologo /v:minimal tests/Tests.csproj
 
 # DriverDW, and its copy beside the tests: the Windows stand-ins and the sample conversions.
-cp 002_DriverDW/bin/Debug/DriverDW.exe.config tests/bin/Debug/
-for bin in 002_DriverDW/bin/Debug tests/bin/Debug; do
+cp DriverDW/bin/Debug/DriverDW.exe.config tests/bin/Debug/
+for bin in DriverDW/bin/Debug tests/bin/Debug; do
 	cp stubs/bin/libuser32.so stubs/bin/libkernel32.so "$bin"/
 	cp -r stubs/conversions/* "$bin"/
 	cp stubs/tpfwwkpg/bin/Debug/tpfwwkpg.dll stubs/bin/libtransfer.so "$bin"/Engagement/
@@ -22,7 +22,7 @@ for bin in 002_DriverDW/bin/Debug tests/bin/Debug; do
 done
 
 # ConvertWorkpapersCS loads its converter from the folder of the stand-in tpfwwkpg.dll.
-cat > 001_ConvertWorkpapersCS/bin/Debug/ConvertWorkpapersCS.exe.config <<CONFIG
+cat > ConvertWorkpapersCS/bin/Debug/ConvertWorkpapersCS.exe.config <<CONFIG
 <?xml version="1.0" encoding="utf-8"?>
 <configuration>
   <configSections>
