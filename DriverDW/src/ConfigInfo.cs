@@ -166,15 +166,15 @@ namespace DriverDW
 			// Config folders are found next to the assembly file, not in the working directory.
 			string ConfigPath = Path.GetDirectoryName(a.Location);
 
-			string XMLFile   = Path.Combine(ConfigPath,"config_schema.xsd");
+			string SchemaFile = Path.Combine(ConfigPath,"config_schema.xsd");
 			string ErrorMsg  = null;
 
 			// Without the schema no config file is read, and Conversions stays empty.
-			bool isValidXSD = File.Exists(XMLFile);
+			bool isValidXSD = File.Exists(SchemaFile);
 			
 			if(isValidXSD == false)
 			{
-				ErrorMsg = string.Format("The XML Schema file {0} does not exist.  Your installation of the Example Suite Conversions may be damaged.  Please reinstall from any Example Suite Conversions CD.",XMLFile);
+				ErrorMsg = string.Format("The XML Schema file {0} does not exist.  Your installation of the Example Suite Conversions may be damaged.  Please reinstall from any Example Suite Conversions CD.",SchemaFile);
 				MessageBox.Show(ErrorMsg,"File Not Found",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 			}
 			else
@@ -183,7 +183,7 @@ namespace DriverDW
 				_IsValidXML = true;
 				// The callback only clears _IsValidXML, so the flag is set true just before this
 				// read and then reflects the schema alone.
-				XmlTextReader xlr = new XmlTextReader(XMLFile);
+				XmlTextReader xlr = new XmlTextReader(SchemaFile);
 				XmlSchema	  xs  = XmlSchema.Read(xlr,new ValidationEventHandler(this.ValidationCallBack));
 				xlr.Close();
 
@@ -191,7 +191,7 @@ namespace DriverDW
 
 				if(isValidXSD == false)
 				{
-					ErrorMsg = string.Format("The XML Schema file {0} is not valid XML.  Your installation of the Example Suite Conversions may be damaged.  Please reinstall from any Example Suite Conversions CD.",XMLFile);
+					ErrorMsg = string.Format("The XML Schema file {0} is not valid XML.  Your installation of the Example Suite Conversions may be damaged.  Please reinstall from any Example Suite Conversions CD.",SchemaFile);
 					MessageBox.Show(ErrorMsg,"Bad Format",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				}
 				else

@@ -282,25 +282,25 @@ namespace DriverDW
 
 			// The administrator check runs before the main form is shown, so its warning comes
 			// while the user can still close the program and start it again as administrator.
-			bool basicProtection = false;
+			bool isAdministrator = false;
 			try
 			{
 				System.Security.Principal.WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent( );
 				System.Security.Principal.WindowsPrincipal principal = new System.Security.Principal.WindowsPrincipal( identity );
-				basicProtection = principal.IsInRole( System.Security.Principal.WindowsBuiltInRole.Administrator );
+				isAdministrator = principal.IsInRole( System.Security.Principal.WindowsBuiltInRole.Administrator );
 			}
 			catch ( UnauthorizedAccessException ex )
 			{
-				basicProtection = false;
+				isAdministrator = false;
 				System.Diagnostics.Trace.WriteLine( ex.Message );
 			}
 			catch ( Exception ex )
 			{
-				basicProtection = false;
+				isAdministrator = false;
 				System.Diagnostics.Trace.WriteLine( ex.Message );
 			}
 			// Any failure during the role check counts as not being an administrator.
-			if ( !basicProtection )
+			if ( !isAdministrator )
 				MessageBox.Show( "CS Professional Suite Conversions doesn't appear to be running as administrator.  To ensure that the conversions run properly, please close this program and try again by right-clicking this program shortcut and choosing \"Run as administrator\" or by logging in as Administrator.", "CS Professional Suite Conversions", MessageBoxButtons.OK, MessageBoxIcon.Warning );
 
 			Application.Run( new DriverDWForm( ) );
