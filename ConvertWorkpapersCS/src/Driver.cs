@@ -29,7 +29,6 @@ namespace ConvertWorkpapersCS
             // Repaints the form before the long synchronous work below, because the UI thread is
             // blocked until the transfer returns.
             this.Update();
-            string strSourcePath;
             string strDestPath = txtDestDir.Text;
             // The same folder goes to the converter as both export and start folder, so it must
             // exist before anything is loaded.
@@ -127,9 +126,7 @@ namespace ConvertWorkpapersCS
             string strModulePath = Path.Combine(m_strTargetFolder, strModuleName + ".dll");
             if (File.Exists(strModulePath) == true)
             {
-                System.Reflection.Assembly assembly =
-                 System.Reflection.Assembly.LoadFile(strModulePath);
-                return assembly;
+                return System.Reflection.Assembly.LoadFile(strModulePath);
             }
             return null;
         }
@@ -432,9 +429,8 @@ namespace ConvertWorkpapersCS
             // existing choice.
             folderBrowserDialog1.SelectedPath = txtDestDir.Text;
             DialogResult dr = folderBrowserDialog1.ShowDialog();
-            string userInput = dr.ToString();
             // The text box is changed only when the user confirms; Cancel keeps the previous path.
-            if (userInput == "OK")
+            if (dr == DialogResult.OK)
             {
                 txtDestDir.Text = folderBrowserDialog1.SelectedPath;
                 this.Update();

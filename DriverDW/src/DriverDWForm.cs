@@ -690,11 +690,10 @@ namespace DriverDW
 			}
 
 			// Invoke the conversion.
-			int iRetval = -1;
 			try
 			{
-				// The return value of the native routine is stored but never checked.
-				iRetval = transfer( FromCode, ToCode, Entity, InputDir, OutputDir, ArchiveDir, UserID );
+				// The return value of the native routine is not checked.
+				transfer( FromCode, ToCode, Entity, InputDir, OutputDir, ArchiveDir, UserID );
 			}
 			catch ( Exception ex )
 			{
@@ -704,7 +703,7 @@ namespace DriverDW
 			}
 
 			// Unload the conversion.
-			bool isDllFreed = NativeMethods.FreeLibrary( lib );
+			NativeMethods.FreeLibrary( lib );
 
 		}
 
@@ -845,8 +844,7 @@ namespace DriverDW
 					// token, is accepted.
 					if ( asmName.FullName == args.Name )
 					{
-						System.Reflection.Assembly newAsm = System.Reflection.Assembly.LoadFile( fileName );
-						return newAsm;
+						return System.Reflection.Assembly.LoadFile( fileName );
 					}
 				}
 				catch
